@@ -204,6 +204,7 @@ public class ArenaManage{
             var building = BaseManage<BuildingManage>.Manage.createBuilding(type, data.resID);
             if (data.type > 0){
                 childCanCut++;
+                BattleUIManage.totalWeight += building.GetComponent<Rigidbody2D>().mass;
                 building.transform.SetParent(CanCut, false);
             }else{
                 building.transform.SetParent(NonCut, false);
