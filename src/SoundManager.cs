@@ -69,7 +69,7 @@ public class SoundManager : MonoBehaviour {
                 _bgmState = value;
                 if (value >= 1)
                 {
-                    _bgmState = SavePlayState;
+                    _bgmState = SavePlayBgState;
                 }
                 this.bgmAS.enabled = _bgmState >= 1;
                 if (_bgmState >= 1)
