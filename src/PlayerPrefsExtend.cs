@@ -68,6 +68,9 @@ public class PlayerPrefsExtend : MonoBehaviour
                     PlayerPrefs.DeleteKey(str);
                 }
             }
+            // The keys that start the move go too, so that it runs once.
+            PlayerPrefs.DeleteKey("user._gem");
+            PlayerPrefs.DeleteKey("user.MCODCDDDOOP");
         }
         else
         {
