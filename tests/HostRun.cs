@@ -70,7 +70,7 @@ public class HostRun
             at = output.IndexOf(mark, at + 1);
         }
         Assert(at >= 0, "never typed: " + command + " in\n" + output);
-        int end = output.IndexOf("\n> ", at + mark.Length);
+        int end = output.IndexOf("\n> ", at + mark.Length - 1);
         return end < 0 ? output.Substring(at + mark.Length) : output.Substring(at + mark.Length, end - at - mark.Length + 1);
     }
 
