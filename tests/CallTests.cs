@@ -118,13 +118,12 @@ public class InputHelperTests
     {
         IntersectManage intersect = IntersectManage.Manage;
         intersect.linePointA = new Vector2(0, 0);
-        intersect.linePointB = new Vector2(2, 2);
+        intersect.linePointB = new Vector2(4, 2);
         intersect.linePointC = new Vector2(0, 2);
-        Assert.Equal("相交\n", GameScene.capture(() => intersect.getIntersection(new Vector3(2, 0, 0))));
-        intersect.linePointC = new Vector2(3, 0);
-        Assert.Equal("不相交\n", GameScene.capture(() => intersect.getIntersection(new Vector3(4, -1, 0))));
+        Assert.Equal("相交\n", GameScene.capture(() => intersect.getIntersection(new Vector3(4, 0, 0))));
+        Assert.Equal("不相交\n", GameScene.capture(() => intersect.getIntersection(new Vector3(1, 1.5f, 0))));
         intersect.linePointC = new Vector2(0, 1);
-        Assert.Equal("不相交\n", GameScene.capture(() => intersect.getIntersection(new Vector3(2, 3, 0))));
+        Assert.Equal("不相交\n", GameScene.capture(() => intersect.getIntersection(new Vector3(4, 3, 0))));
     }
 
     [Fact]

@@ -216,7 +216,16 @@ namespace UnityEngine
         /// </summary>
         internal static void step(Coroutine coroutine)
         {
-            if (coroutine.stopped || !coroutine.owner.isAlive || !coroutine.owner.gameObject.activeInHierarchy || !coroutine.routine.MoveNext())
+            bool goesOn = false;
+            try
+            {
+                goesOn = !coroutine.stopped && coroutine.owner.isAlive && coroutine.owner.gameObject.activeInHierarchy && coroutine.routine.MoveNext();
+            }
+            catch (Exception e)
+            {
+                Debug.LogError(e);
+            }
+            if (!goesOn)
             {
                 coroutine.stopped = true;
                 return;
