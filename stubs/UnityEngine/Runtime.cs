@@ -266,13 +266,13 @@ namespace UnityEngine
         {
             prefab.transform.SetParent(null, false);
             EngineLoop.roots.Remove(prefab);
-            loaded[path] = prefab;
+            loaded["GameObject:" + path] = prefab;
         }
 
         public static T Load<T>(string path) where T : Object
         {
             Object asset;
-            if (!loaded.TryGetValue(typeof(T).Name + ":" + path, out asset) && !loaded.TryGetValue(path, out asset))
+            if (!loaded.TryGetValue(typeof(T).Name + ":" + path, out asset))
             {
                 string file = Path.Combine(AppContext.BaseDirectory, "Resources", path);
                 string dir = Path.GetDirectoryName(file);
