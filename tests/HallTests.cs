@@ -10,6 +10,7 @@ public class StartTests
         Assert.Contains("[audio] 1002", first);
         Assert.Contains("当前语言FR", first);
         Assert.Contains("Bgs/1/content/schedule/Text: \"1/16\"", HostRun.after(first, "screen"));
+        Assert.DoesNotContain("BattleUIManage", HostRun.after(first, "screen"));
         Assert.Contains("UserLanguage#FR", host.prefs);
 
         string second = host.runIn("de_DE.UTF-8", "screen");

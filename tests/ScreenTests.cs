@@ -7,7 +7,7 @@ public class BattleMenuTests
     public void theMenuOpensAndClosesAndLeadsToSettingsLevelSelectAndTheHall()
     {
         HostRun host = new HostRun().withUser("UserFirstGame#1");
-        string output = host.run("tap Bgs/1/content/btnGo", "tap menuOn", "screen", "tap menuOff", "screen", "tap setBtn",
+        string output = host.run("tap btnGo", "tap menuOn", "screen", "tap menuOff", "screen", "tap setBtn",
             "tap menuOn", "tap setBtn", "screen", "tap SetingUI(Clone)/BackBtn", "tap chenkPointBtn", "screen",
             "tap CheckpointUI(Clone)/BackBtn", "tap backBtn", "screen");
         string open = HostRun.after(output, "screen", 1);
@@ -20,7 +20,7 @@ public class BattleMenuTests
         Assert.Contains("Btns/menusBtn/setBtn: image, button (takes no taps)", closed);
         Assert.Contains("takes no taps", HostRun.after(output, "tap setBtn", 1));
 
-        Assert.Contains("SetingUI(Clone)/BackBtn", HostRun.after(output, "screen", 3));
+        Assert.All(HostRun.after(output, "screen", 3).TrimEnd().Split('\n'), line => Assert.StartsWith("MainCanvas/Window/SetingUI(Clone)/", line));
         string levels = HostRun.after(output, "screen", 4);
         Assert.DoesNotContain("SetingUI", levels);
         Assert.Contains("CheckpointUI(Clone)/BgStrip/Text: \"1/16\"", levels);
@@ -28,6 +28,7 @@ public class BattleMenuTests
         string hall = HostRun.after(output, "screen", 5);
         Assert.DoesNotContain("CheckpointUI", hall);
         Assert.DoesNotContain("Checkpoint/CanCut", hall);
+        Assert.DoesNotContain("BattleUIManage", hall);
         Assert.Contains("Bgs/1/content/schedule/Text: \"1/16\"", hall);
     }
 }
@@ -87,16 +88,20 @@ public class SettingsTests
 public class LanguageTests
 {
     [Fact]
-    public void aToggleSetsTheLanguageAndBackReturnsToSettingsWithItOn()
+    public void aToggleSetsTheLanguageTurnsTheOthersOffAndBackReturnsToSettingsWithItOn()
     {
         HostRun host = new HostRun();
-        string output = host.run("tap hallBtns/seting", "tap Language/Button", "screen", "tap JP", "tap LanguageUI(Clone)/BackBtn", "screen", "tap Language/Button", "screen");
+        string output = host.run("tap hallBtns/seting", "tap Language/Button", "screen", "tap DE", "tap JP", "screen",
+            "tap LanguageUI(Clone)/BackBtn", "screen", "tap Language/Button", "screen");
         Assert.Contains("Content/EN: toggle on", HostRun.after(output, "screen", 1));
-        Assert.Contains("SetingUI(Clone)/Language/Button", HostRun.after(output, "screen", 2));
-        Assert.DoesNotContain("LanguageUI", HostRun.after(output, "screen", 2));
-        string again = HostRun.after(output, "screen", 3);
+        string picked = HostRun.after(output, "screen", 2);
+        Assert.Contains("Content/JP: toggle on", picked);
+        Assert.Single(Regex.Matches(picked, "toggle on"));
+        Assert.Contains("SetingUI(Clone)/Language/Button", HostRun.after(output, "screen", 3));
+        Assert.DoesNotContain("LanguageUI", HostRun.after(output, "screen", 3));
+        string again = HostRun.after(output, "screen", 4);
         Assert.Contains("Content/JP: toggle on", again);
-        Assert.Contains("Content/EN: toggle off", again);
+        Assert.Single(Regex.Matches(again, "toggle on"));
         Assert.Contains("\"I2 Language\":\"s:JP\"", host.prefs);
         Assert.Contains("UserLanguage#JP", host.prefs);
     }
