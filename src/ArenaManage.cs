@@ -258,11 +258,19 @@ public class ArenaManage{
     /// </summary>
     /// <param name="obj"></param>
     private void updataCutNum(object obj){
-        // Counts a cut only if it raised the child count above the spawned baseline. cutNum never
-        // goes below 0.
+        // Counts a cut only if it raised the child count above the pieces standing before it.
+        // cutNum never goes below 0.
         if(childCanCut < CanCut.childCount) {
             if(BattleUIManage.cutNum > 0){
                 BattleUIManage.cutNum--;
+            }
+            // The pieces standing now are the next cut's baseline; a cut original is already
+            // switched off and goes at the end of the frame.
+            childCanCut = 0;
+            for (int i = 0; i < CanCut.childCount; i++){
+                if (CanCut.GetChild(i).gameObject.activeSelf){
+                    childCanCut++;
+                }
             }
             BaseManage<EventManage>.Manage.InvokeEvent(EventKey.upDateLine, BattleUIManage.cutNum);
         }

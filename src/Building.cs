@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -18,8 +19,8 @@ public class Building : MonoBehaviour{
 
     /// <summary>
     /// type 0 is non-cuttable. Its friction lives on the first child's collider material, while a
-    /// cuttable piece uses the material on its own Rigidbody2D. Both are sharedMaterial, so every
-    /// piece using that material gets this friction.
+    /// cuttable piece uses the material on its own Rigidbody2D. Each piece gets its own copy of the
+    /// shared material, so this friction is the piece's alone.
     /// </summary>
     public void setBuilding(BuildingData buildingData,int type,string name,bool isEnd = true){
         gameObject.name = name;
@@ -30,8 +31,10 @@ public class Building : MonoBehaviour{
         lastPos = buildingData.buildingPos;
         buildingType = type;
 	    if(type == 0){
+	        transform.GetChild(0).GetComponent<PolygonCollider2D>().sharedMaterial = Instantiate(transform.GetChild(0).GetComponent<PolygonCollider2D>().sharedMaterial);
 	        transform.GetChild(0).GetComponent<PolygonCollider2D>().sharedMaterial.friction = buildingData.friction;
 	    }else{
+	        transform.GetComponent<Rigidbody2D>().sharedMaterial = Instantiate(transform.GetComponent<Rigidbody2D>().sharedMaterial);
 	        transform.GetComponent<Rigidbody2D>().sharedMaterial.friction = buildingData.friction;
 	    }
 	    // Clears any push carried over from a previous stage.
@@ -66,8 +69,8 @@ public class Building : MonoBehaviour{
         // Renaming a piece or reordering spawns changes the generated names ("1", "2", ...) and
         // silently disables the matching case.
         if (OS_User.Mange._usestageID == 6) {
-            // collision.transform.parent is read here, so the other collider must have a parent.
-            if (gameObject.name == "3 (1)" && collision.transform.parent.name == "1") {
+            // A collider with no parent is not a part of piece "1".
+            if (gameObject.name == "3 (1)" && collision.transform.parent != null && collision.transform.parent.name == "1") {
                 transform.GetComponent<Rigidbody2D>().velocity = new Vector2(-2,0.5f); 
             } else if (gameObject.name == "4 (2)" && collision.transform.name == "3 (1)") {
                 transform.GetComponent<Rigidbody2D>().velocity = new Vector2(1,0f); 
@@ -139,10 +142,8 @@ public class Building : MonoBehaviour{
     /// </summary>
     void FixedUpdate(){
         if (buildingType != 0) {
-            // lastPos is stored from world position but compared to localPosition. A piece whose
-            // parent is not at the origin therefore always reads as moved.
             if(lastPos != transform.localPosition) { // 是否发生扭转
-                lastPos = transform.position;
+                lastPos = transform.localPosition;
                 if (BattleUIManage.haveMoveDic.ContainsKey(gameObject.name)) {// 移动到不是初始点的位置
                     BattleUIManage.haveMoveDic.Remove(gameObject.name);
                 }
@@ -155,7 +156,7 @@ public class Building : MonoBehaviour{
 
 /// <summary>
 /// Built from one layout row. Columns 0..7 are type, resID, zoom, rotationZ, friction, x, y, z. A
-/// shorter row throws, and the parses use the current culture.
+/// shorter row throws, and the numbers are read with a dot whatever the device's culture.
 /// </summary>
 public class BuildingData{
     /**  0不可切割  1可切割*/
@@ -168,9 +169,9 @@ public class BuildingData{
     public BuildingData(string[] dataArray) {
         type = int.Parse(dataArray[0]);
         resID = dataArray[1];
-        zoom = float.Parse(dataArray[2]);
-        rotationZ = float.Parse(dataArray[3]);
-        friction = float.Parse(dataArray[4]);
-        buildingPos = new Vector3(float.Parse(dataArray[5]), float.Parse(dataArray[6]), float.Parse(dataArray[7]));
+        zoom = float.Parse(dataArray[2], CultureInfo.InvariantCulture);
+        rotationZ = float.Parse(dataArray[3], CultureInfo.InvariantCulture);
+        friction = float.Parse(dataArray[4], CultureInfo.InvariantCulture);
+        buildingPos = new Vector3(float.Parse(dataArray[5], CultureInfo.InvariantCulture), float.Parse(dataArray[6], CultureInfo.InvariantCulture), float.Parse(dataArray[7], CultureInfo.InvariantCulture));
     }
 }

@@ -57,10 +57,10 @@ public class GameManage : SingleClass<GameManage>
     public GameState CurrentGameState
     {
         get { return _currentGameState; }
-        // Only InHall has side effects. Note that the setter never stores value, so
-        // CurrentGameState always reads the default.
+        // Only InHall has side effects.
         set
         {
+            _currentGameState = value;
             switch (value)
             {
                 case GameState.InHall:

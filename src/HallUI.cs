@@ -213,7 +213,7 @@ public class HallUI : GameWindow
     }
 
     //当按钮按下
-	void FixedUpdate  () {
+	void Update  () {
         if (Input.GetMouseButtonDown(0))
         {
             if (!m_down)

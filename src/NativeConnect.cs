@@ -166,9 +166,9 @@ public class NativeConnect : MonoBehaviour {
     //Category-事件类别（必选，最大长度150bytes）,Action-事件操作（必选，最大长度150bytes）,Label-事件标签（可选，最大长度150bytes）
     public void postEvent(string category, string action, string label)
     {
-        // All three values, label included, must be non-empty or the event is dropped with an
-        // error log.
-        if (String.IsNullOrEmpty(category) || String.IsNullOrEmpty(action) || String.IsNullOrEmpty(label))
+        // Category and action must be non-empty or the event is dropped with an error log; the
+        // label may be left out.
+        if (String.IsNullOrEmpty(category) || String.IsNullOrEmpty(action))
         {
             Debug.LogError("PostEvent parameter have null");
             return;

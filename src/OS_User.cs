@@ -116,13 +116,14 @@ public class OS_User
 	/// 已通过关卡id
 	/// </summary>
 	public string stageID{
-		// Copies the value stored under "user.STAGEID" into UserDic once and deletes that key.
-		// This setter does not save, so changes persist only on a later saveData.
+		// Copies the value stored under "user.STAGEID" into UserDic once, saves it and deletes that
+		// key. This setter does not save, so changes persist only on a later saveData.
 		get{ 
 			if (!UserDic.ContainsKey ("stageID")) {
                 string oldStageID = PlayerPrefs.GetString("user.STAGEID", "0");
                 PlayerPrefs.DeleteKey("user.STAGEID");
                 UserDic.Add ("stageID", oldStageID);
+                saveData ();
 			}
 			return   UserDic["stageID"]; }
 		set {

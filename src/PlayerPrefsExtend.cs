@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 using System.Text;
 using UnityEngine;
@@ -59,8 +60,9 @@ public class PlayerPrefsExtend : MonoBehaviour
                             int value = PlayerPrefs.GetInt(str) >= 0 ? PlayerPrefs.GetInt(str) : 0;
                             dicText.Add(getfiedlName(info[i].Name), value.ToString());
                                 break;
+                        case "Single":
                         case "Float":
-                            dicText.Add(getfiedlName(info[i].Name), PlayerPrefs.GetFloat(str).ToString());
+                            dicText.Add(getfiedlName(info[i].Name), PlayerPrefs.GetFloat(str).ToString(CultureInfo.InvariantCulture));
                             break;
                     }
                     // Deleted whatever the property type, so a key whose type matches no case is

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 [System.Serializable]
 public class ShopData : Data
@@ -35,7 +36,7 @@ public class ShopData : Data
         {
             string[] price1 = price.Split(':');
             // A price without a colon makes price1[1] throw IndexOutOfRangeException.
-            _itemPrice = float.Parse(price1[1]);
+            _itemPrice = float.Parse(price1[1], CultureInfo.InvariantCulture);
 
         }
     }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -212,11 +213,11 @@ public class TipsManage : BaseManage<TipsManage>
     private void setDefaultData(string[] _defaultData)
     {
         // Expects "startX,startY,endX,endY,delay" in world units and seconds.
-        startPos.x = float.Parse(_defaultData[0]);
-        startPos.y = float.Parse(_defaultData[1]);
-        endPos.x = float.Parse(_defaultData[2]);
-        endPos.y = float.Parse(_defaultData[3]);
-        waitCutTime = float.Parse(_defaultData[4]);
+        startPos.x = float.Parse(_defaultData[0], CultureInfo.InvariantCulture);
+        startPos.y = float.Parse(_defaultData[1], CultureInfo.InvariantCulture);
+        endPos.x = float.Parse(_defaultData[2], CultureInfo.InvariantCulture);
+        endPos.y = float.Parse(_defaultData[3], CultureInfo.InvariantCulture);
+        waitCutTime = float.Parse(_defaultData[4], CultureInfo.InvariantCulture);
 
         StartCoroutine("startDrwaingTipsLine");
     }
@@ -302,10 +303,8 @@ public class TipsManage : BaseManage<TipsManage>
 
 
 
-    private void FixedUpdate()
+    private void Update()
     {
-        // Mouse-up is polled in FixedUpdate, so a release can be missed when no physics step runs
-        // in that frame.
         if (isTrueClick && Input.GetMouseButtonUp(0))
         {
             isTrueClick = false;
@@ -329,13 +328,13 @@ public class CutObjData
     public float cutObjrotationZ = 0;
 
     /// <summary>
-    /// Needs five fields, with the numbers parsed using the current culture.
+    /// Needs five fields, with the numbers read with a dot whatever the device's culture.
     /// </summary>
     public CutObjData(string[] data)
     {
         cutObjname = data[0];
-        cutObjPos = new Vector3(float.Parse(data[1]), float.Parse(data[2]), float.Parse(data[3]));
-        cutObjrotationZ = float.Parse(data[4]);
+        cutObjPos = new Vector3(float.Parse(data[1], CultureInfo.InvariantCulture), float.Parse(data[2], CultureInfo.InvariantCulture), float.Parse(data[3], CultureInfo.InvariantCulture));
+        cutObjrotationZ = float.Parse(data[4], CultureInfo.InvariantCulture);
     }
 }
 
@@ -350,6 +349,6 @@ public class tipsPowerData
     public tipsPowerData(string[] data)
     {
         tipsPowerName = data[0];
-        tipsPower = float.Parse(data[1]);
+        tipsPower = float.Parse(data[1], CultureInfo.InvariantCulture);
     }
 }

@@ -74,12 +74,12 @@ public class NativeTests
     }
 
     [Fact]
-    public void anEventNeedsCategoryActionAndLabel()
+    public void anEventNeedsCategoryAndActionButNotALabel()
     {
         string log = GameScene.capture(() =>
         {
+            NativeConnect.Connect.postEvent("level", "", "17");
             NativeConnect.Connect.postEvent("level", "win", "");
-            NativeConnect.Connect.postEvent("level", "win", "17");
         });
         Assert.Equal("PostEvent parameter have null\nNew GA Event:level-win\n", log);
     }

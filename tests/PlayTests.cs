@@ -43,7 +43,7 @@ public class CutTests
     public void aSwipeAcrossTheBuildingCutsItAndOneAcrossNothingDoesNot()
     {
         HostRun host = new HostRun().withUser("UserFirstGame#1");
-        string output = host.run("tap Bgs/1/content/btnGo", "swipe 100 1500 100 100", "screen", "swipe 590 1500 590 100", "screen");
+        string output = host.run("tap Bgs/1/content/btnGo", "swipe 100 1500 100 100", "screen", "swipe 590 1500 590 100", "screen", "swipe 100 1500 100 100", "screen");
         string missed = HostRun.after(output, "screen", 1);
         Assert.Contains("Checkpoint/CanCut/2: sprite", missed);
         Assert.Contains("Strokes/Text: \"3\"", missed);
@@ -56,6 +56,7 @@ public class CutTests
         Assert.Contains("Strokes/Text: \"2\"", cut);
         Assert.Contains("Percentage: \"25/30%\"", cut);
         Assert.Contains("Top/Strokes: anim line", cut);
+        Assert.Contains("Strokes/Text: \"2\"", HostRun.after(output, "screen", 3));
     }
 }
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -25,6 +26,26 @@ public class DataTests
         int[][] awards = new LvawardData { award = "1:50,2:3:4" }.awardDataAry;
         Assert.Equal(new int[] { 1, 50 }, awards[0]);
         Assert.Equal(new int[] { 2, 3, 4 }, awards[1]);
+    }
+
+    [Fact]
+    public void numbersInTheRowsAreReadWithADotInEveryCulture()
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            BuildingData building = new BuildingData("1,1,0.8,10,0.4,0,-2.5,0".Split(','));
+            Assert.Equal(0.8f, building.zoom);
+            Assert.Equal(-2.5f, building.buildingPos.y);
+            Assert.Equal(1.5f, new CutObjData("2,1.5,-2,0,0".Split(',')).cutObjPos.x);
+            Assert.Equal(0.5f, new tipsPowerData("2,0.5".Split(',')).tipsPower);
+            Assert.Equal(12.5f, new ShopData { price = "1:12.5" }.ItemPrice);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]
@@ -94,6 +115,9 @@ public class UserDataTests
     {
         OS_User user = OS_User.Mange;
         user.UserDic = new Dictionary<string, string>();
+        PlayerPrefs.SetString("user.STAGEID", "0+7");
+        Assert.Equal("0+7", user.stageID);
+        Assert.Equal("stageID#0+7", PlayerPrefs.GetString("AllData"));
         user.stageID = "0+3 5";
         user.addStageID(3);
         user.addStageID(9);
@@ -137,6 +161,16 @@ public class UserDataTests
         Dictionary<string, string> next = null;
         PlayerPrefsExtend.Interface.GetValue<OS_User>((dic) => next = dic);
         Assert.Equal("1", next["countryNow"]);
+
+        PlayerPrefs.SetInt("user._gem", 5);
+        PlayerPrefs.SetFloat("user.volume", 0.5f);
+        PlayerPrefsExtend.Interface.GetValue<OldSettings>((dic) => moved = dic);
+        Assert.Equal("0.5", moved["volume"]);
+    }
+
+    private class OldSettings
+    {
+        public float volume { get; set; }
     }
 
     [Fact]

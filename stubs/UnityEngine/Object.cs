@@ -62,11 +62,18 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Copies a whole tree the engine's way; the copy is named "&lt;name&gt;(Clone)".
+        /// Copies a whole tree the engine's way, or an asset (a material) field by field; the copy is
+        /// named "&lt;name&gt;(Clone)".
         /// </summary>
         public static T Instantiate<T>(T original) where T : Object
         {
             GameObject source = original as GameObject;
+            if (source == null && !(original is Component))
+            {
+                T asset = (T)original.MemberwiseClone();
+                asset.name = original.name + "(Clone)";
+                return asset;
+            }
             if (source == null)
             {
                 source = (original as Component).gameObject;
