@@ -440,7 +440,7 @@ public class BattleUIManage : MonoBehaviour
     /// </summary>
     private void gotoNextCheckPoint()
     {
-        SoundManager.Manage.playEffectById(6001);
+        SoundManager.Manage.playEffectById((int)SoundClip.UIBtnMusic);
         StopAllCoroutines();
         resetData();
         ArenaManage.Manage.deleteBuilding();
@@ -566,7 +566,7 @@ public class BattleUIManage : MonoBehaviour
 
         if (isPass)
         {
-            SoundManager.Manage.playEffectById(5001);
+            SoundManager.Manage.playEffectById((int)SoundClip.SuccessMusic);
             Tips.SetActive(true);
             success.SetActive(true);
             showHowStar(starNum);
@@ -576,7 +576,7 @@ public class BattleUIManage : MonoBehaviour
         }
         else
         {
-            SoundManager.Manage.playEffectById(4001);
+            SoundManager.Manage.playEffectById((int)SoundClip.failMusic);
             Tips.SetActive(true);
             success.SetActive(false);
             fail.SetActive(true);
@@ -709,7 +709,7 @@ public class BattleUIManage : MonoBehaviour
     private void BtnBack_menuOn()
     {
 
-        SoundManager.Manage.playEffectById(6001);
+        SoundManager.Manage.playEffectById((int)SoundClip.UIBtnMusic);
         menuOn.gameObject.SetActive(false);
         menuOff.gameObject.SetActive(true);
         menuAnim.gameObject.SetActive(true);
@@ -724,7 +724,7 @@ public class BattleUIManage : MonoBehaviour
 
     private void BtnBack_menuOff()
     {
-        SoundManager.Manage.playEffectById(6001);
+        SoundManager.Manage.playEffectById((int)SoundClip.UIBtnMusic);
         menuOn.gameObject.SetActive(true);
         menuOff.gameObject.SetActive(false);
         // Stop comes first so the clip restarts at normalizedTime 1 with speed -1, which plays the

@@ -126,7 +126,7 @@ public class CheckPointItem : MonoBehaviour
     /// </summary>
     void BtnBack_goCheckpoint()
     {
-        SoundManager.Manage.playEffectById(6001);
+        SoundManager.Manage.playEffectById((int)SoundClip.UIBtnMusic);
         if (ArenaManage.Manage.countryWhere == 1)
         {
             OS_User.Mange._useUSAID = curID;

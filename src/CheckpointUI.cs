@@ -243,7 +243,7 @@ public class CheckpointUI : GameWindow
 
     public void btnCallBack_Back()
 	{
-        SoundManager.Manage.playEffectById(6001);
+        SoundManager.Manage.playEffectById((int)SoundClip.UIBtnMusic);
         WindowManage.Manage.onReturnToThePreviousLayer();
 
         hide();

@@ -96,14 +96,14 @@ public class HallUI : GameWindow
     // 开始按钮响应
     void BtnBack_startBtn()
     {
-        SoundManager.Manage.playEffectById(6001);
+        SoundManager.Manage.playEffectById((int)SoundClip.UIBtnMusic);
 
     }
 
     // 关卡按钮响应
     void BtnBack_checkpointBtn()
     {
-        SoundManager.Manage.playEffectById(6001);
+        SoundManager.Manage.playEffectById((int)SoundClip.UIBtnMusic);
         chenkPonitDi.SetActive(true);
 
         Tweener end = chenkPonitDi.GetComponent<Image>().DOFade(1.0f, 0.1f);
@@ -157,7 +157,7 @@ public class HallUI : GameWindow
 
     private void backBtn_bgOneBtn()
     {//点击开始游戏战斗
-        SoundManager.Manage.playEffectById(6001);
+        SoundManager.Manage.playEffectById((int)SoundClip.UIBtnMusic);
         ArenaManage.Manage.countryWhere = 1;
         int usaMaxId = this.usaMaxId(); 
         OS_User.Mange._useUSAID = usaMaxId;
@@ -183,7 +183,7 @@ public class HallUI : GameWindow
  
     private void backBtn_bgTwoBtn()
     {
-        SoundManager.Manage.playEffectById(6001);
+        SoundManager.Manage.playEffectById((int)SoundClip.UIBtnMusic);
         ArenaManage.Manage.countryWhere = 2;
         int chianMaxId = this.chianMaxId();
         OS_User.Mange._useChinaID = chianMaxId;

@@ -52,7 +52,7 @@ public class LanguageUI : GameWindow
 
     private void onValueChanged_Language(string language)
     {
-        SoundManager.Manage.playEffectById(6001);
+        SoundManager.Manage.playEffectById((int)SoundClip.UIBtnMusic);
         this.language =  language;
         GameManage.Interface.setLanguage(this.language);
     }
@@ -74,7 +74,7 @@ public class LanguageUI : GameWindow
             }
         }
 
-        SoundManager.Manage.playEffectById(6001);
+        SoundManager.Manage.playEffectById((int)SoundClip.UIBtnMusic);
         GameBgManage.Manage.canvas.renderMode = RenderMode.ScreenSpaceCamera;
         this.gameObject.SetActive(false);
         WindowManage.Manage.createWindow<SetingUI>(WindowID.SetingUI, (setingUI) =>
