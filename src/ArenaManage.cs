@@ -124,9 +124,9 @@ public class ArenaManage{
     /// Private constructor. Event listeners are registered once, on first access of Manage.
     /// </summary>
     private ArenaManage(){
-        BaseManage<EventManage>.Manage.AddEventListener(EventKey.CreateCheckPoint,createCheckPoint);
-        BaseManage<EventManage>.Manage.AddEventListener(EventKey.ClearPhysical,stopPhysical);
-        BaseManage<EventManage>.Manage.AddEventListener(EventKey.FinishCut,updataCutNum);
+        EventManage.Manage.AddEventListener(EventKey.CreateCheckPoint,createCheckPoint);
+        EventManage.Manage.AddEventListener(EventKey.ClearPhysical,stopPhysical);
+        EventManage.Manage.AddEventListener(EventKey.FinishCut,updataCutNum);
         checkPointDic = new Dictionary<int, ParameterData>();
     }
 
@@ -201,7 +201,7 @@ public class ArenaManage{
         if (data != null){
             // Any non-zero type counts as cuttable.
             var type = (BuildingType)(data.type == 0 ? 0 : 1);
-            var building = BaseManage<BuildingManage>.Manage.createBuilding(type, data.resID);
+            var building = BuildingManage.Manage.createBuilding(type, data.resID);
             if (data.type > 0){
                 childCanCut++;
                 BattleUIManage.totalWeight += building.GetComponent<Rigidbody2D>().mass;
@@ -272,7 +272,7 @@ public class ArenaManage{
                     childCanCut++;
                 }
             }
-            BaseManage<EventManage>.Manage.InvokeEvent(EventKey.upDateLine, BattleUIManage.cutNum);
+            EventManage.Manage.InvokeEvent(EventKey.upDateLine, BattleUIManage.cutNum);
         }
     }
 

@@ -170,17 +170,17 @@ public class BattleUIManage : MonoBehaviour
         lineFinger = transform.Find("Main/finger") as RectTransform;
         tipsLine = transform.Find("Main/TipsLine").GetComponent<LineRenderer>();
 
-        BaseManage<EventManage>.Manage.AddEventListener(EventKey.GameEnterArena, ArenaInit);
-        BaseManage<EventManage>.Manage.AddEventListener(EventKey.PlayScoreChange, upDateScore);
-        BaseManage<EventManage>.Manage.AddEventListener(EventKey.PlayLineChange, upDateLine);
-        BaseManage<EventManage>.Manage.AddEventListener(EventKey.PlayCloseCutEffect, setCutEffect);
+        EventManage.Manage.AddEventListener(EventKey.GameEnterArena, ArenaInit);
+        EventManage.Manage.AddEventListener(EventKey.PlayScoreChange, upDateScore);
+        EventManage.Manage.AddEventListener(EventKey.PlayLineChange, upDateLine);
+        EventManage.Manage.AddEventListener(EventKey.PlayCloseCutEffect, setCutEffect);
 
-        BaseManage<EventManage>.Manage.AddEventListener(EventKey.upDateScore, playScoreAnim);
-        BaseManage<EventManage>.Manage.AddEventListener(EventKey.upDateLine, playLineAnim);
+        EventManage.Manage.AddEventListener(EventKey.upDateScore, playScoreAnim);
+        EventManage.Manage.AddEventListener(EventKey.upDateLine, playLineAnim);
 
-        BaseManage<EventManage>.Manage.AddEventListener(EventKey.showTipsLine, showTipsLine);
+        EventManage.Manage.AddEventListener(EventKey.showTipsLine, showTipsLine);
 
-        BaseManage<EventManage>.Manage.AddEventListener(EventKey.clearBattleData, clearBattleData);
+        EventManage.Manage.AddEventListener(EventKey.clearBattleData, clearBattleData);
 
 
     }
@@ -354,11 +354,11 @@ public class BattleUIManage : MonoBehaviour
         if (ArenaManage.Manage.CurrentArenaType.Equals(ArenaManage.ArenaType.NormalMode))
         {
             // The hall receives 0 for NormalMode and 1 for any other mode.
-            BaseManage<EventManage>.Manage.InvokeEvent(EventKey.ReturnToTheHall, 0);
+            EventManage.Manage.InvokeEvent(EventKey.ReturnToTheHall, 0);
         }
         else
         {
-            BaseManage<EventManage>.Manage.InvokeEvent(EventKey.ReturnToTheHall, 1);
+            EventManage.Manage.InvokeEvent(EventKey.ReturnToTheHall, 1);
 
         }
 
@@ -384,9 +384,9 @@ public class BattleUIManage : MonoBehaviour
         // The old data and building go first, then GameEnterArena rebuilds the level through
         // ArenaInit.
         ArenaManage.Manage.deleteBuilding();
-        BaseManage<EventManage>.Manage.InvokeEvent(EventKey.deleteBuilding, null);
+        EventManage.Manage.InvokeEvent(EventKey.deleteBuilding, null);
 
-        BaseManage<EventManage>.Manage.InvokeEvent(EventKey.GameEnterArena, null);
+        EventManage.Manage.InvokeEvent(EventKey.GameEnterArena, null);
         ArenaManage.Manage.isFirstcreate = true;
 
     }
@@ -406,10 +406,10 @@ public class BattleUIManage : MonoBehaviour
     {
         resetData();
         ArenaManage.Manage.deleteBuilding();
-        BaseManage<EventManage>.Manage.InvokeEvent(EventKey.deleteBuilding, null);
+        EventManage.Manage.InvokeEvent(EventKey.deleteBuilding, null);
 
         // Same restart as retry, but "1" is passed as the event argument instead of null.
-        BaseManage<EventManage>.Manage.InvokeEvent(EventKey.GameEnterArena, "1");
+        EventManage.Manage.InvokeEvent(EventKey.GameEnterArena, "1");
         ArenaManage.Manage.isFirstcreate = true;
     }
 
@@ -444,7 +444,7 @@ public class BattleUIManage : MonoBehaviour
         StopAllCoroutines();
         resetData();
         ArenaManage.Manage.deleteBuilding();
-        BaseManage<EventManage>.Manage.InvokeEvent(EventKey.deleteBuilding, null);
+        EventManage.Manage.InvokeEvent(EventKey.deleteBuilding, null);
 
         // Stepping past the last id of either country switches country and starts the other at its
         // first id, e.g. USA 32 goes to China 1 and China 16 goes to USA 17.
@@ -477,7 +477,7 @@ public class BattleUIManage : MonoBehaviour
         // Runs after the id has advanced, so the new level is recorded as visited.
         saveCurPoint();
         OS_User.Mange.UserFirstGame = 1;
-        BaseManage<EventManage>.Manage.InvokeEvent(EventKey.GameEnterArena, null);
+        EventManage.Manage.InvokeEvent(EventKey.GameEnterArena, null);
     }
 
     private void checkISgoon(float curScore)
@@ -560,7 +560,7 @@ public class BattleUIManage : MonoBehaviour
     private void passChenkPoint(bool isPass, int starNum)
     {
         // Physics and the building are cleared before the result panel appears.
-        BaseManage<EventManage>.Manage.InvokeEvent(EventKey.ClearPhysical, null);
+        EventManage.Manage.InvokeEvent(EventKey.ClearPhysical, null);
         TipsManage.Manage.stopOtherLine();
         ArenaManage.Manage.deleteBuilding();
 
