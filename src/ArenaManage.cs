@@ -200,7 +200,7 @@ public class ArenaManage{
         var data = new BuildingData(intArray);
         if (data != null){
             // Any non-zero type counts as cuttable.
-            var type = (BuildingType)(data.type == 0 ? 0 : 1);
+            var type = data.type == 0 ? BuildingType.nonCut : BuildingType.canCut;
             var building = BuildingManage.Manage.createBuilding(type, data.resID);
             if (data.type > 0){
                 childCanCut++;

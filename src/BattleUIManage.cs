@@ -105,7 +105,7 @@ public class BattleUIManage : MonoBehaviour
         canvas = GameObject.Find("MainCanvas").GetComponent<Canvas>();
         MainTransform = canvas.transform.GetChild(0) as RectTransform;
 
-        cutEffects = GameObject.Find("GameScene/cuteffect").gameObject;
+        cutEffects = GameObject.Find("GameScene/cuteffect");
 
         jinDu = top.Find("JinDu").GetComponent<Animation>();
         strokes = top.Find("Strokes").GetComponent<Animation>();
@@ -317,7 +317,6 @@ public class BattleUIManage : MonoBehaviour
         StopAllCoroutines();
         // This also closes the menu, which plays the click sound.
         BtnBack_menuOff();
-        totalWeight = 0;
         totalWeight = 0;
         cutNum = 0;
     }

@@ -12,15 +12,13 @@ public class BuildingManage : BaseManage<BuildingManage> {
         switch(type) {
             case BuildingType.nonCut: {
                 var targetObj = Resources.Load<GameObject>(string.Format("Prefab/NonCut/{0:S}", index));
-                GameObject clone = null;
-                clone = Instantiate(targetObj) as GameObject;
+                GameObject clone = Instantiate(targetObj);
                 building = clone.GetComponent<Building>();
             }
                 break;
             case BuildingType.canCut: {
                 var targetObj = Resources.Load<GameObject>(string.Format("Prefab/CanCut/{0:S}", index));
-                GameObject clone = null;
-                clone = Instantiate(targetObj) as GameObject;
+                GameObject clone = Instantiate(targetObj);
                 building = clone.GetComponent<Building>();
             }
                 break;

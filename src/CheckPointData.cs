@@ -55,9 +55,7 @@ public class CheckPointData : Data
                     parameterArray[i] = int.Parse(ss[i]);
                 }
             }
-            var value = parameterArray[UnityEngine.Random.Range(0, parameterArray.Length)];
-
-            return value;
+            return parameterArray[UnityEngine.Random.Range(0, parameterArray.Length)];
 
         }
     }
@@ -83,7 +81,7 @@ public class CheckPointData : Data
             {
                 // With interval "2,6", the int overload of Random.Range returns 2 to 5, so the
                 // result is between -5 and -2 or between 2 and 5.
-                _interval = (int)UnityEngine.Random.Range(intervalAry[0], intervalAry[1]);
+                _interval = UnityEngine.Random.Range(intervalAry[0], intervalAry[1]);
             }
 
             // Random.Range(0, 2) returns 0 or 1, so the sign flips on about half the reads.

@@ -45,7 +45,7 @@ public class CheckpointUI : GameWindow
         itemGo = Content.GetChild(0).gameObject;
         itemGo.AddComponent<CheckPointItem>();
 
-        Transform titles = transform.Find("HowTitle").transform;
+        Transform titles = transform.Find("HowTitle");
         titleCountry = new GameObject[titles.childCount];
         for(int i = 0; i < titles.childCount; i++)
         {

@@ -159,8 +159,7 @@ public class HallUI : GameWindow
     {//点击开始游戏战斗
         SoundManager.Manage.playEffectById((int)SoundClip.UIBtnMusic);
         ArenaManage.Manage.countryWhere = 1;
-        int usaMaxId = this.usaMaxId(); 
-        OS_User.Mange._useUSAID = usaMaxId;
+        OS_User.Mange._useUSAID = usaMaxId();
         ArenaManage.Manage.setArenaType(ArenaManage.ArenaType.NormalMode);
         EventManage.Manage.InvokeEvent(EventKey.GameEnterArena, null);
     }
@@ -185,8 +184,7 @@ public class HallUI : GameWindow
     {
         SoundManager.Manage.playEffectById((int)SoundClip.UIBtnMusic);
         ArenaManage.Manage.countryWhere = 2;
-        int chianMaxId = this.chianMaxId();
-        OS_User.Mange._useChinaID = chianMaxId;
+        OS_User.Mange._useChinaID = chianMaxId();
         ArenaManage.Manage.setArenaType(ArenaManage.ArenaType.NormalMode);
         EventManage.Manage.InvokeEvent(EventKey.GameEnterArena, null);
     }

@@ -24,8 +24,7 @@ public class PackageData : Data {
             if (awardNumClamp == null) {
                 jxAward();
             }
-            int _awardNum = Random.Range(awardNumClamp[0], awardNumClamp[1]);
-            return _awardNum;
+            return Random.Range(awardNumClamp[0], awardNumClamp[1]);
 
         }
     }

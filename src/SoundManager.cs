@@ -31,8 +31,7 @@ public class SoundManager : MonoBehaviour {
     {
         get
         {
-            int state = PlayerPrefs.GetInt(PP_SOUND_PLAY_STATE, 1);
-            return state;
+            return PlayerPrefs.GetInt(PP_SOUND_PLAY_STATE, 1);
         }
         set {
             PlayerPrefs.SetInt(PP_SOUND_PLAY_STATE, value);
@@ -204,8 +203,7 @@ public class SoundManager : MonoBehaviour {
     }
     private AudioSource createAudioSource()
     {
-        AudioSource source = gameObject.AddComponent<AudioSource>();
-        return source;
+        return gameObject.AddComponent<AudioSource>();
     }
 	/// <summary>
 	/// 根据ID取得音效文件

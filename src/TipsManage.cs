@@ -255,7 +255,7 @@ public class TipsManage : BaseManage<TipsManage>
 
         // Only shows the hint line. The cut happens when the player releases after isTrueClick is
         // set.
-        BattleUIManage.tipsLineStart = new Vector3(startPos.x, startPos.y, 0); ;
+        BattleUIManage.tipsLineStart = new Vector3(startPos.x, startPos.y, 0);
         BattleUIManage.tipsLineEnd = new Vector3(endPos.x, endPos.y, 0);
         EventManage.Manage.InvokeEvent(EventKey.showTipsLine, null);
 
