@@ -27,12 +27,12 @@ public class ArenaManage{
         }
     }
 
+    public bool isFirstcreate;
+
     /// <summary>
     /// Selects the progress counter used by setUseID. 1 uses the USA counter, any other value uses
     /// the China counter.
     /// </summary>
-    public bool isFirstcreate;
-
     public int countryWhere;
 
     /** 不可切割建筑父物体 */

@@ -611,8 +611,8 @@ public class BattleUIManage : MonoBehaviour
     /// <summary>
     /// 保存闯关信息  1:3=2+
     /// </summary>
-    /// <param name="_cutNum"></param>
-    private void saveCurPoint(int _cutNum = 0)
+    /// <param name="_starNum"></param>
+    private void saveCurPoint(int _starNum = 0)
     {
 
         // Results are stored as strings. "0" marks a visited level without stars, and a stored
@@ -631,21 +631,21 @@ public class BattleUIManage : MonoBehaviour
         {
             if (OS_User.Mange.UserFinishDic[_curId] != "0")
             {
-                if (_cutNum > int.Parse(OS_User.Mange.UserFinishDic[_curId]))
+                if (_starNum > int.Parse(OS_User.Mange.UserFinishDic[_curId]))
                 {
-                    changeUserStr(_curId, _cutNum);
+                    changeUserStr(_curId, _starNum);
                 }
             }
-            else if (_cutNum > 0)
+            else if (_starNum > 0)
             {
-                changeUserStr(_curId, _cutNum);
+                changeUserStr(_curId, _starNum);
             }
         }
         else
         {
-            if (_cutNum > 0)
+            if (_starNum > 0)
             {
-                    OS_User.Mange.addFinishNum(_curId, _cutNum + "");
+                    OS_User.Mange.addFinishNum(_curId, _starNum + "");
             }
             else
             {
@@ -663,8 +663,8 @@ public class BattleUIManage : MonoBehaviour
     /// 替换存储的数据
     /// </summary>
     /// <param name="_curPointId"></param>
-    /// <param name="_cutNum"></param>
-    private void changeUserStr(int _curPointId, int _cutNum)
+    /// <param name="_starNum"></param>
+    private void changeUserStr(int _curPointId, int _starNum)
     {
         // finishDic holds "id=value" pairs joined by '+', e.g. "1=3+2=0". Setting level 2 to 1
         // gives "1=3+2=1".
@@ -685,7 +685,7 @@ public class BattleUIManage : MonoBehaviour
 
                 if (int.Parse(_pointArrry[0]) == _curPointId)
                 {
-                    _pointArrry[1] = _cutNum.ToString();
+                    _pointArrry[1] = _starNum.ToString();
                 }
 
                 // Ids are rewritten through int.Parse, so "07=1" is stored as "7=1".

@@ -6,8 +6,8 @@ using UnityEngine.UI;
 /// </summary>
 public class SetingUI : GameWindow
 {
-    private GameObject bgmOn;  // 音效开图片物体
-    private GameObject bgmOff; // 音效关图片物体
+    private GameObject soundOn;  // 音效开图片物体
+    private GameObject soundOff; // 音效关图片物体
 
     private GameObject bgMusicOn;  // 背景音乐开图片物体
     private GameObject bgMusicOff; // 背景音乐关图片物体
@@ -20,24 +20,24 @@ public class SetingUI : GameWindow
     {
         setingBg = transform.Find("Bg").GetComponent<Image>();
 
-        bgmOn = transform.Find("Sound/On").gameObject;
-        bgmOff = transform.Find("Sound/Off").gameObject;
-        bgmOn.SetActive(SoundManager.Manage.SavePlayState != 1);
-        bgmOff.SetActive(SoundManager.Manage.SavePlayState == 1);
+        soundOn = transform.Find("Sound/On").gameObject;
+        soundOff = transform.Find("Sound/Off").gameObject;
+        soundOn.SetActive(SoundManager.Manage.SavePlayState != 1);
+        soundOff.SetActive(SoundManager.Manage.SavePlayState == 1);
 
         bgMusicOn = transform.Find("BgMusic/On").gameObject;
         bgMusicOff = transform.Find("BgMusic/Off").gameObject;
         bgMusicOn.SetActive(SoundManager.Manage.SavePlayBgState != 1);
         bgMusicOff.SetActive(SoundManager.Manage.SavePlayBgState == 1);
 
-        Button bgmOnBtn = bgmOn.GetComponent<Button>();
-        bgmOnBtn.onClick.AddListener(() =>
+        Button soundOnBtn = soundOn.GetComponent<Button>();
+        soundOnBtn.onClick.AddListener(() =>
         {
             btnCallBack_SetSoundState(0);
         });
 
-        Button bgmOffBtn = bgmOff.GetComponent<Button>();
-        bgmOffBtn.onClick.AddListener(() =>
+        Button soundOffBtn = soundOff.GetComponent<Button>();
+        soundOffBtn.onClick.AddListener(() =>
         {
             btnCallBack_SetSoundState(1);
         });
@@ -98,8 +98,8 @@ public class SetingUI : GameWindow
 
     public void btnCallBack_SetSoundState(int state)
     {
-        bgmOn.SetActive(state == 1);
-        bgmOff.SetActive(state == 0);
+        soundOn.SetActive(state == 1);
+        soundOff.SetActive(state == 0);
         SoundManager.Manage.playEffectById((int)SoundClip.UIBtnMusic);
         SoundManager.Manage.SavePlayState = state;
     }
