@@ -144,10 +144,10 @@ public class GameManage : SingleClass<GameManage>
 
         // If login fails or reports a change, onChange still goes on to onLoginSuccess, so the
         // game starts either way.
-        NativeConnect.Connect.callLogin("", (callBack) =>
+        NativeConnect.Connect.callLogin("", (info) =>
             {
 
-                this.onLoginSuccess(callBack);
+                this.onLoginSuccess(info);
             }, (info) =>
             {
 
@@ -167,7 +167,7 @@ public class GameManage : SingleClass<GameManage>
     /// <summary>
     /// 登录成功回调
     /// </summary>
-    private void onLoginSuccess(string callBack)
+    private void onLoginSuccess(string info)
     {
 
 
